@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Forms;
 using Tellenia.DeskList.Data;
-using Tellenia.DeskList.Notes;
 
 namespace Tellenia.DeskList
 {
@@ -150,7 +149,7 @@ namespace Tellenia.DeskList
 
         public void BringTaskLeavesToFront()
         {
-            if (uxTaskLeaves != null) {
+            if (uxTaskLeaves.Count > 0) {
                 foreach (FormTaskLeaf task in uxTaskLeaves) {
                     // Leaves may be reached from a non-UI thread, so activation is marshalled to
                     // the owning thread.

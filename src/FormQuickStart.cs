@@ -1,4 +1,3 @@
-using Tellenia.DeskList.Notes;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -447,7 +446,7 @@ namespace Tellenia.DeskList
 
         private void lnkLearnMore4_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
-            ChangeStep(3);
+            ChangeStep(4);
         }
 
         private void lnkAddTodoHotkey_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)

@@ -1,8 +1,10 @@
 using System;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Tellenia.DeskList.Themes;
 using System.Media;
+using Myextensions;
 
 namespace Tellenia.DeskList
 {

@@ -65,6 +65,7 @@ namespace Tellenia.DeskList
 
             InitializeComponent();
             lvwColumnSorter = new ListViewColumnSorter();
+            listView1.ListViewItemSorter = lvwColumnSorter;
 
             // The panel shows only when there is no sync account and the "syncasked" setting reads
             // exactly "False".
@@ -1106,6 +1107,7 @@ namespace Tellenia.DeskList
             this.listView1.Size = new Size(708, 381);
             this.listView1.TabIndex = 0;
             this.listView1.View = BetterListViewView.Details;
+            this.listView1.ColumnClick += new BetterListViewColumnClickedEventHandler(this.listView1_ColumnClick);
             this.listView1.ItemChecked += new BetterListViewItemCheckedEventHandler(this.listView1_ItemChecked);
             this.listView1.SelectedIndexChanged += new EventHandler(this.listView1_SelectedIndexChanged);
             //

@@ -20,6 +20,17 @@ namespace Tellenia.DeskList
             _url = url;
         }
 
+        /// <summary>
+        /// The same notice for another limit of the account.
+        /// </summary>
+        protected FormTodoListsLimit(string url, string title, string message, string buttonText)
+            : this(url)
+        {
+            this.Text = title;
+            this.uxMessage.Text = message;
+            this.uxOpenUrl.Text = buttonText;
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && components != null)

@@ -681,6 +681,7 @@ namespace Tellenia.DeskList.Data
         /// <param name="taskId"></param>
         public void deleteTask(int taskId, int sort, bool done, bool permanent)
         {
+            int todoListId = todoListIdfromTaskId(taskId);
 
             if (!permanent)
             {
@@ -700,7 +701,7 @@ namespace Tellenia.DeskList.Data
             // Done tasks already have sort 0 and hold no position, so there is no gap to close.
             if (!done)
             {
-                adjustSort(todoListIdfromTaskId(taskId), sort);
+                adjustSort(todoListId, sort);
             }
         }
 

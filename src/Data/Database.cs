@@ -596,11 +596,10 @@ namespace Tellenia.DeskList.Data
             // A priority change in priority mode moves the task. First its old position is closed
             // by pulling later open tasks down one, then a new position is found with the task
             // itself left out. A sort of 0 marks a done or deleted task, which holds no position
-            // and needs no closing. The shift here is not limited to one list.
+            // and needs no closing. The shift stays within the task's list.
             if (My.Settings.Ini.Read("General", "queue").Equals("priority") && priority != currentPriority && sort > 0)
             {
-                String q = "UPDATE tasks SET sort = sort-1 WHERE done = 0 AND deleted = 0 AND sort > " + sort;
-                ExecuteQuery(q);
+                adjustSort(getTodoListId(id), sort);
                 newSort = getNewSort(getTodoListId(id), priority, id);
             }
             else

@@ -42,6 +42,7 @@ public sealed class App : IDisposable
     {
         First = Start(closeGuide: true);
         Ui(() => Application.Exit());
+        FormToDoLists.Instance = null; // Mono's Application.Exit raises no FormClosed
         FormMain.dbUpdated = false; // a new process starts with a database that exists
         Second = Start(closeGuide: false);
     }

@@ -599,7 +599,8 @@ namespace Tellenia.DeskList.Data
             // and needs no closing. The shift stays within the task's list.
             if (My.Settings.Ini.Read("General", "queue").Equals("priority") && priority != currentPriority && sort > 0)
             {
-                adjustSort(getTodoListId(id), sort);
+                String q = "UPDATE tasks SET sort = sort-1 WHERE done = 0 AND deleted = 0 AND sort > " + sort + " AND todo_list_id = " + getTodoListId(id);
+                ExecuteQuery(q);
                 newSort = getNewSort(getTodoListId(id), priority, id);
             }
             else

@@ -954,7 +954,7 @@ namespace Tellenia.DeskList
 			bool isForward = false;
 			foreach (FormTaskLeaf tl in Model.UxTaskLeaves)
 			{
-				isForward = tl.RefreshReminder(!isForward, checkTime);
+				isForward = tl.RefreshReminder(!isForward, checkTime) || isForward;
 			}
 
 			if (isForward)

@@ -85,9 +85,15 @@ public sealed class App : IDisposable
 
     public static T Open<T>() where T : Form => Application.OpenForms.OfType<T>().FirstOrDefault();
 
-    public static T Ui<T>(Func<T> f) => (T)FormMain.Instance.Invoke(f);
+    /// <summary>Runs on the UI thread; fails instead of waiting for ever on a dialog no test answers.</summary>
+    public static T Ui<T>(Func<T> f)
+    {
+        IAsyncResult call = FormMain.Instance.BeginInvoke(f);
+        if (!call.AsyncWaitHandle.WaitOne(TimeSpan.FromMinutes(2))) throw new TimeoutException("the UI thread is held");
+        return (T)FormMain.Instance.EndInvoke(call);
+    }
 
-    public static void Ui(Action a) => FormMain.Instance.Invoke(a);
+    public static void Ui(Action a) => Ui(() => { a(); return 0; });
 
     /// <summary>Lets the UI thread run its timers and queued calls for a while.</summary>
     public static void Pump(int milliseconds = 300) => Thread.Sleep(milliseconds);

@@ -91,7 +91,7 @@ namespace Tellenia.DeskList
         /// </summary>
         void CreateTaskLeafInBatch(Task task, bool bringOthersToFront = true)
         {
-            if (bringOthersToFront) BringTaskLeavesToFront();
+            if (bringOthersToFront && uxTaskLeaves.Count > 0) BringTaskLeavesToFront();
             int leafIndex = uxTaskLeaves.Count;
             FormMain.Instance.AddStickyNote(leafIndex, task);
         }

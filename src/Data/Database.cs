@@ -1888,7 +1888,13 @@ namespace Tellenia.DeskList.Data
                 q = "INSERT INTO db_version VALUES(1, 2);";
                 ExecuteQuery(q);
 
-                List<Task> tasks = getAllTasks();
+                // Only the columns that exist at this step are read (sort is still 0 everywhere).
+                List<int> ids = new List<int>();
+                SQLiteDataReader data = fetch("SELECT id FROM tasks ORDER BY sort, id");
+                while (data.Read())
+                {
+                    ids.Add(Convert.ToInt32(data[0]));
+                }
 
                 using (var transation = handle.BeginTransaction())
                 {
@@ -1902,12 +1908,11 @@ namespace Tellenia.DeskList.Data
                         command.Parameters.Add(fSort);
                         command.Parameters.Add(fId);
 
-                        // Gives existing tasks positions 1, 2, 3… in the order returned by
-                        // getAllTasks.
-                        foreach(Task task in tasks)
+                        // Gives existing tasks positions 1, 2, 3… in row order.
+                        foreach(int id in ids)
                         {
                             fSort.Value = ++ sort;
-                            fId.Value = task.id;
+                            fId.Value = id;
                             command.ExecuteNonQuery();
                         }
                     }

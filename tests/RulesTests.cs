@@ -178,23 +178,31 @@ public class RulesTests
     }
 
     [Fact]
-    public void ColumnHeaderClickSortsTheToDoListsWindowASecondClickReverses()
+    public void ColumnHeaderClickSortsTheToDoListsWindowByTextOrRankASecondClickReverses()
     {
-        Add("zz sort");
-        Add("aa sort");
+        Add("zz sort", "uxPriorityHigh");
+        Add("aa sort", "uxPriorityLow");
+        Add("mm sort");
         var lists = ShowLists();
         App.Ui(() => {
             var list = App.Field<ListView>(lists, "listView1");
-            Func<string[]> texts = () => list.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
-            var sorted = texts().OrderBy(t => t, StringComparer.CurrentCultureIgnoreCase).ToArray();
-            Assert.NotEqual(sorted, texts());
+            Func<int, string[]> cells = c => list.Items.Cast<ListViewItem>().Select(i => i.SubItems[c].Text).ToArray();
+            var sorted = cells(0).OrderBy(t => t, StringComparer.CurrentCultureIgnoreCase).ToArray();
+            Assert.NotEqual(sorted, cells(0));
             App.Call(list, "OnColumnClick", new ColumnClickEventArgs(0));
-            Assert.Equal(sorted, texts());
+            Assert.Equal(sorted, cells(0));
             App.Call(list, "OnColumnClick", new ColumnClickEventArgs(0));
-            Assert.Equal(Enumerable.Reverse(sorted), texts());
+            Assert.Equal(Enumerable.Reverse(sorted), cells(0));
+            // Priority sorts by rank, not by the label's letters.
+            var ranks = new[] { "High", "Medium", "Low" };
+            var byRank = cells(1).OrderBy(p => Array.IndexOf(ranks, p)).ToArray();
+            App.Call(list, "OnColumnClick", new ColumnClickEventArgs(1));
+            Assert.Equal(byRank, cells(1));
+            App.Call(list, "OnColumnClick", new ColumnClickEventArgs(1));
+            Assert.Equal(Enumerable.Reverse(byRank), cells(1));
             lists.Close();
         });
-        Delete("zz sort", "aa sort");
+        Delete("zz sort", "aa sort", "mm sort");
     }
 
     private const string T0 = "2020-01-01T00:00:00", T1 = "2021-01-01T00:00:00", T2 = "2022-01-01T00:00:00";

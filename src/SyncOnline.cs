@@ -193,6 +193,7 @@ namespace Tellenia.DeskList {
         }
 
         public List<RemoteInvitation> GetInvitations() {
+            this.isAutomatic = false;
             this.Authenticate();
             XmlDocument response = SendXmlRequest("/invitations", "GET", null);
             List<RemoteInvitation> invitations = new List<RemoteInvitation>();
@@ -217,6 +218,7 @@ namespace Tellenia.DeskList {
         }
 
         public bool Invite(Form frmOwner, string email, List<TodoList> todoLists) {
+            this.isAutomatic = false;
             XmlDocument response = SendXmlRequest("/invitations", "POST", GetInvitationXmlString(email, todoLists));
             if (InvitationsLimitReached(response)) {
                 string errorLimitReachedURL = InvitationsAddonUrl(response);
@@ -229,6 +231,7 @@ namespace Tellenia.DeskList {
         }
 
         public bool RemoveInvitation(string code) {
+            this.isAutomatic = false;
             XmlDocument response = SendXmlRequest(string.Format("/invitations/{0}", code), "DELETE", null);
 
             return !ShowErrors(response);

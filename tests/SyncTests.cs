@@ -452,11 +452,15 @@ public class SyncTests
     }
 
     [Fact]
-    public void ShareRefusesMissingInputAndStopsAtTheInvitationsLimit()
+    public void ShareRefusesMissingInputShowsTheServicesErrorsAfterAnAutomaticSyncAndStopsAtTheLimit()
     {
         InProfiles(() => {
             NewProfile();
             CreateAccount(NewEmail());
+            App.Pump(1100); // the times are stored to the second
+            string pull = LastPull();
+            App.Ui(() => App.Click(FormMain.Instance, "autosyncTimer_Tick"));
+            WaitSync(pull);
             int limits = 0;
             InShare(f => {
                 App.Ui(() => App.Click(f, "uxInvite_Click"));
@@ -467,6 +471,12 @@ public class SyncTests
                 App.Ui(() => App.Click(f, "uxRemove_Click"));
                 Assert.Equal(new[] { "Please enter the email address of the person to invite.", "Please check at least one to-do list to share.",
                     "Please select the invitation to remove." }, App.Messages);
+                App.Ui(() => {
+                    App.Field<TextBox>(f, "uxEmail").Text = "carol";
+                    App.Field<CheckedListBox>(f, "uxTodoLists").SetItemChecked(0, true);
+                    App.Click(f, "uxInvite_Click");
+                });
+                Assert.Equal("Please give a valid email address.", App.Messages.Last().Trim());
 
                 for (int i = 0; i < 3; i++) Invite(f, NewEmail());
                 App.OnDialog<FormInvitationsLimit>(l => { limits++; Press(l, "uxClose"); });
@@ -478,7 +488,7 @@ public class SyncTests
                 Assert.Equal("dan@example.com", App.Ui(() => App.Field<TextBox>(f, "uxEmail").Text));
             });
             Assert.Equal(1, limits);
-            Assert.Equal(3, App.Messages.Count);
+            Assert.Equal(4, App.Messages.Count);
         });
     }
 

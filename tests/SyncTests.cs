@@ -561,6 +561,7 @@ public class SyncTests
             App.Ui(() => App.Click(FormMain.Instance, "autosyncTimer_Tick"));
             App.Until(() => App.Messages.Count == 1);
             Assert.StartsWith("Unknown API key", App.Messages[0]);
+            App.Until(() => !SyncOnline.Instance.Synchronizing);
             SyncNow();
             Assert.Equal(2, App.Messages.Count);
         });

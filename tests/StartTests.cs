@@ -1,5 +1,6 @@
 using System;
 using System.Data.SQLite;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -41,20 +42,28 @@ public class StartTests
         string file = "v1-" + Guid.NewGuid().ToString("N") + ".db";
         using (var v1 = new SQLiteConnection("Data Source=" + Path.Combine(FormMain.AppPath, file) + ";Version=3")) {
             v1.Open();
-            new SQLiteCommand("CREATE TABLE tasks (id INTEGER PRIMARY KEY AUTOINCREMENT, note TEXT, extended_note TEXT, created_at TEXT);" +
-                "INSERT INTO tasks (note, extended_note, created_at) VALUES ('One', '', '2009-01-05 10:00:00'), ('Two', '', '2009-02-05 10:00:00'), ('Three', '', '2009-03-05 10:00:00');", v1).ExecuteNonQuery();
+            using var create = new SQLiteCommand("CREATE TABLE tasks (id INTEGER PRIMARY KEY AUTOINCREMENT, note TEXT, extended_note TEXT, created_at TEXT);" +
+                "INSERT INTO tasks (note, extended_note, created_at) VALUES ('One', '', '2009-01-05 10:00:00'), ('Two', '', '2009-02-05 10:00:00'), ('Three', '', '2009-03-05 10:00:00');", v1);
+            create.ExecuteNonQuery();
         }
         App.Ui(() => {
             try {
                 Database.Instance.Close();
                 Database.Instance.connect(file, FormMain.AppPath);
-                Assert.Equal(4L, new SQLiteCommand("SELECT version FROM db_version WHERE id = 1", Database.Instance.Connection).ExecuteScalar());
+                using (var version = new SQLiteCommand("SELECT version FROM db_version WHERE id = 1", Database.Instance.Connection))
+                    Assert.Equal(4L, version.ExecuteScalar());
                 TodoList list = Database.Instance.getAllTodoLists().Single();
                 Assert.Equal(Database.FIRST_TODO_LIST, list.name);
                 var tasks = Database.Instance.getAllTasks(list.id);
                 Assert.Equal(new[] { "One", "Two", "Three" }, tasks.Select(t => t.note));
                 Assert.Equal(new[] { 1, 2, 3 }, tasks.Select(t => t.sort));
                 Assert.True(FormMain.dbUpdated && FormMain.todoListsAdded);
+                // Every read is disposed, so closing lets go of the file.
+                Database.Instance.Close();
+                var find = Process.Start(new ProcessStartInfo("find", "/proc/" + Process.GetCurrentProcess().Id + "/fd -lname *" + file) {
+                    UseShellExecute = false, RedirectStandardOutput = true,
+                });
+                Assert.Equal("", find.StandardOutput.ReadToEnd());
             }
             finally {
                 Database.Instance.Close();

@@ -85,7 +85,7 @@ namespace Tellenia.DeskList.Data
                 try
                 {
                     string query = "SELECT version FROM db_version WHERE id = 1";
-                    SQLiteDataReader data = fetch(query);
+                    using SQLiteDataReader data = fetch(query);
                     while (data.Read())
                     {
                         currentDbVersion = Convert.ToInt32(data[0]);
@@ -169,7 +169,7 @@ namespace Tellenia.DeskList.Data
                 // priority numbers come first, and ties go to the task updated earliest. Example:
                 // priorities 3, 1, 3 with the second 3 updated later give positions 1, 3, 2.
                 query = "SELECT id FROM tasks WHERE done = 0 AND deleted = 0 ORDER BY priority DESC, updated_at";
-                SQLiteDataReader result = fetch(query);
+                using SQLiteDataReader result = fetch(query);
                 while (result.Read())
                 {
                     wpos++;
@@ -188,7 +188,7 @@ namespace Tellenia.DeskList.Data
         public int getSort(int id)
         {
 
-            SQLiteDataReader data = fetch("SELECT sort FROM tasks WHERE id = " + id);
+            using SQLiteDataReader data = fetch("SELECT sort FROM tasks WHERE id = " + id);
             int val = 0;
 
             while (data.Read())
@@ -209,7 +209,7 @@ namespace Tellenia.DeskList.Data
         {
             // The highest open position across all lists. Deleted tasks are left out, and done
             // tasks sit at 0.
-            SQLiteDataReader data = fetch("SELECT sort FROM tasks WHERE deleted = 0 ORDER BY sort DESC LIMIT 1");
+            using SQLiteDataReader data = fetch("SELECT sort FROM tasks WHERE deleted = 0 ORDER BY sort DESC LIMIT 1");
             int val = 0;
 
             while (data.Read())
@@ -274,7 +274,7 @@ namespace Tellenia.DeskList.Data
 
             // last_insert_rowid is read on the same connection right after the insert, so it
             // returns the new row's id.
-            SQLiteDataReader datar = fetch("SELECT last_insert_rowid() as id");
+            using SQLiteDataReader datar = fetch("SELECT last_insert_rowid() as id");
             while (datar.Read())
             {             
                 todoList.id = Convert.ToInt32(datar[0]);
@@ -379,7 +379,7 @@ namespace Tellenia.DeskList.Data
 
             // Counts only lists that are not deleted.
             string sql = "SELECT COUNT(id) FROM todo_lists WHERE deleted = 0";
-            SQLiteDataReader data = fetch(sql);
+            using SQLiteDataReader data = fetch(sql);
             while (data.Read())
             {
                 todoListsCount = Convert.ToInt32(data[0]);
@@ -472,7 +472,7 @@ namespace Tellenia.DeskList.Data
                 transaction.Commit();
             }
 
-            SQLiteDataReader data = fetch("SELECT last_insert_rowid() as id");
+            using SQLiteDataReader data = fetch("SELECT last_insert_rowid() as id");
             int noteId = 0;
             while (data.Read())
             {
@@ -496,7 +496,7 @@ namespace Tellenia.DeskList.Data
         public void insertReminder(int taskId, int day, int month, int year, int hour, int min)
         {
 
-            SQLiteDataReader data = fetch("SELECT id FROM reminders WHERE task_id = " + taskId);
+            using SQLiteDataReader data = fetch("SELECT id FROM reminders WHERE task_id = " + taskId);
             int id = 0;
             if (data.HasRows)
             {
@@ -662,7 +662,7 @@ namespace Tellenia.DeskList.Data
                 transaction.Commit();
             }
 
-            SQLiteDataReader data = fetch("SELECT done FROM tasks WHERE id = " + id);
+            using SQLiteDataReader data = fetch("SELECT done FROM tasks WHERE id = " + id);
             int done = 0;
             while (data.Read())
             {
@@ -769,7 +769,7 @@ namespace Tellenia.DeskList.Data
             int val = 0;
 
             String query = "SELECT todo_list_id FROM tasks WHERE id = " + taskId;
-            SQLiteDataReader result = fetch(query);
+            using SQLiteDataReader result = fetch(query);
             while (result.Read())
             {
                 val = Convert.ToInt32(result[0]);
@@ -948,7 +948,7 @@ namespace Tellenia.DeskList.Data
             SyncInformation info = new SyncInformation();
 
             string sql = "SELECT master_id, last_pull_at, api_key, invite_code FROM sync_information WHERE id = 1";
-            SQLiteDataReader data = fetch(sql);
+            using SQLiteDataReader data = fetch(sql);
             while (data.Read())
             {
                 int masterId = 0;
@@ -974,7 +974,7 @@ namespace Tellenia.DeskList.Data
             int todoListId = 0;
 
             string sql = "SELECT todo_list_id FROM tasks WHERE id = " + taskId;
-            SQLiteDataReader data = fetch(sql);
+            using SQLiteDataReader data = fetch(sql);
             while (data.Read())
             {
                 todoListId = Convert.ToInt32(data[0]);
@@ -1076,7 +1076,7 @@ namespace Tellenia.DeskList.Data
             Task task;
 
             //Verify if this is a new task, checking if exists a task on the database with the same master id
-            SQLiteDataReader data = fetch("SELECT id, sort, priority, done FROM tasks WHERE master_id = " + id);
+            using SQLiteDataReader data = fetch("SELECT id, sort, priority, done FROM tasks WHERE master_id = " + id);
             int taskId = 0;
             int taskSort = 0;
             // These defaults stand when no local task has this master id. If several match, the
@@ -1160,7 +1160,7 @@ namespace Tellenia.DeskList.Data
         public TodoList todoListFromSync(int id, XmlNode attributes)
         {
             //Verify if this is a new todo list, checking if exists a todo list on the database with the same master id
-            SQLiteDataReader data = fetch("SELECT id, sort, name FROM todo_lists WHERE master_id = " + id);
+            using SQLiteDataReader data = fetch("SELECT id, sort, name FROM todo_lists WHERE master_id = " + id);
             int todoListId = 0;
             int todoListSort = 0;
             string todoListName = null;
@@ -1380,7 +1380,7 @@ namespace Tellenia.DeskList.Data
         private void ws()
         {
             String query = "SELECT id, sort FROM tasks WHERE done = 0 AND deleted = 0 ORDER BY sort";
-            SQLiteDataReader result = fetch(query);
+            using SQLiteDataReader result = fetch(query);
             while (result.Read())
             {
                 Console.Write(result[1] + " ");
@@ -1475,7 +1475,7 @@ namespace Tellenia.DeskList.Data
                     break;
             }
 
-            SQLiteDataReader data = fetch(sql);
+            using SQLiteDataReader data = fetch(sql);
             List<Task> tasks = new List<Task>();
             Task task = null;
             ArrayList reminder = new ArrayList();
@@ -1582,7 +1582,7 @@ namespace Tellenia.DeskList.Data
                     break;
             }
 
-            SQLiteDataReader data = fetch(sql);
+            using SQLiteDataReader data = fetch(sql);
             List<TodoList> todoLists = new List<TodoList>();
             TodoList todoList;
             ArrayList reminder = new ArrayList();
@@ -1624,7 +1624,7 @@ namespace Tellenia.DeskList.Data
             int masterId = 0;
 
             string sql = "SELECT id, name, created_at, updated_at, sort, synced_at, master_id, deleted FROM todo_lists WHERE id = " + id + " LIMIT 1";
-            SQLiteDataReader data = fetch(sql);
+            using SQLiteDataReader data = fetch(sql);
             while (data.Read())
             {
                 if (data[6] != DBNull.Value)
@@ -1651,7 +1651,7 @@ namespace Tellenia.DeskList.Data
             int masterId = 0;
 
             string sql = "SELECT id, name, created_at, updated_at, sort, synced_at, master_id, deleted FROM todo_lists WHERE deleted = 0 ORDER BY sort LIMIT 1";
-            SQLiteDataReader data = fetch(sql);
+            using SQLiteDataReader data = fetch(sql);
             while (data.Read())
             {
                 if (data[6] != DBNull.Value)
@@ -1678,7 +1678,7 @@ namespace Tellenia.DeskList.Data
             // Returns null if no task has this master id. The id passed in is used as the master
             // id instead of the column value.
             Task task = null;
-            SQLiteDataReader data = fetch(sql);
+            using SQLiteDataReader data = fetch(sql);
             while (data.Read())
             {
                 task = new Task(Convert.ToInt32(data[0]),
@@ -1701,7 +1701,7 @@ namespace Tellenia.DeskList.Data
             string sql = "SELECT id, name, created_at, updated_at, sort, synced_at, master_id, deleted FROM todo_lists WHERE master_id = " + masterId;
             // Returns null if no list has this master id. Deleted lists are included.
             TodoList todoList = null;
-            SQLiteDataReader data = fetch(sql);
+            using SQLiteDataReader data = fetch(sql);
             while (data.Read())
             {
                 todoList = new TodoList(Convert.ToInt32(data[0]),
@@ -1727,7 +1727,7 @@ namespace Tellenia.DeskList.Data
             // holds either the six values in column order or nothing, which callers check by
             // count.
             String sql = "SELECT day, month, year, hour, min, off FROM reminders WHERE task_id = " + taskId + " AND off = 0 ORDER BY id DESC LIMIT 1";
-            SQLiteDataReader data = fetch(sql);
+            using SQLiteDataReader data = fetch(sql);
             ArrayList reminder = new ArrayList();
 
             while (data.Read())
@@ -1752,13 +1752,15 @@ namespace Tellenia.DeskList.Data
         /// <returns></returns>
         private SQLiteDataReader fetch(String sql)
         {
-            // The reader is returned open, and disposing of it is left to the caller.
+            // The reader is returned open, and disposing of it is left to the caller. The command
+            // is disposed here while its reader is open, which hands its disposal to the reader.
             if (handle.State == System.Data.ConnectionState.Closed)
             {
                 throw new Exception("Database connection is closed.");
             }
             SQLiteCommand command = new SQLiteCommand(sql, handle);
             SQLiteDataReader reader = command.ExecuteReader();
+            command.Dispose();
 
             return reader;
         }
@@ -1890,7 +1892,7 @@ namespace Tellenia.DeskList.Data
 
                 // Only the columns that exist at this step are read (sort is still 0 everywhere).
                 List<int> ids = new List<int>();
-                SQLiteDataReader data = fetch("SELECT id FROM tasks ORDER BY sort, id");
+                using SQLiteDataReader data = fetch("SELECT id FROM tasks ORDER BY sort, id");
                 while (data.Read())
                 {
                     ids.Add(Convert.ToInt32(data[0]));

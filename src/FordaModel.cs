@@ -311,6 +311,7 @@ namespace Tellenia.DeskList
             }
 
             _finalLeafCount = -1;
+            RefreshLeavesPosition();
         }
 
         public List<Task> getToDoList(bool hp, bool mp, bool lp)

@@ -297,6 +297,7 @@ public class DialogTests
             Assert.Equal("Work", selected());
             Assert.Equal("Work", marked());
             Assert.Empty(notes());
+            Assert.NotNull(App.Ui(() => App.Open<FormNoToDos>()));
 
             App.OnDialog<FormTodoList>(f => { F<TextBox>(f, "uxName").Text = "Office"; App.Click(f, "uxOk_Click"); });
             App.Ui(() => App.Click(window, "tsbEditTodoList_Click"));

@@ -431,7 +431,16 @@ namespace Tellenia.DeskList
             }
 
 
-            LeafPlacing plc = LeafPlacings.FromString(My.Settings.Ini.Read("General", "placing"));
+            LeafPlacing plc = LeafPlacing.BottomRight;
+            // An unreadable placing setting falls back to the bottom-right corner, as in
+            // RefreshPosition.
+            try
+            {
+                plc = LeafPlacings.FromString(My.Settings.Ini.Read("General", "placing"));
+            }
+            catch (Exception)
+            {
+            }
 
             if (plc == LeafPlacing.BottomLeft || plc == LeafPlacing.TopLeft)
             {

@@ -361,7 +361,8 @@ public class RulesTests
         string placing = ini.Read("General", "placing"), height = ini.Read("Appearance", "height");
         var area = Screen.PrimaryScreen.WorkingArea;
         try {
-            foreach (string corner in new[] { "tl", "tr", "bl", "br" }) {
+            // An unreadable placing falls back to bottom right, also where tests/run.sh gives two screens.
+            foreach (string corner in new[] { "tl", "tr", "bl", "br", "middle" }) {
                 ini.Write("General", "placing", corner);
                 App.Ui(() => {
                     App.Model.RefreshLeavesPosition();

@@ -13,4 +13,5 @@ fi
 mkdir -p ~/.mono/registry/CurrentUser/software/microsoft/windows/currentversion/run
 export XDG_CONFIG_HOME
 XDG_CONFIG_HOME=$(mktemp -d)
-xvfb-run -a -s "-screen 0 1280x1024x24" dotnet test tests/DeskList.Tests.csproj
+# Two screens on one spot (Xinerama), so the notes pick their screen as on several monitors.
+xvfb-run -a -s "+xinerama -screen 0 1280x1024x24 -screen 1 1280x1024x24" dotnet test tests/DeskList.Tests.csproj

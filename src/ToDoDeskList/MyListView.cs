@@ -7,7 +7,7 @@ using System.Windows.Forms;
 namespace ToDoDeskList {
     class MyListView : ListView {
 
-        private bool m_doubleClickDoesCheck;
+        private bool m_doubleClickDoesCheck = true;
         private bool m_inDoubleClickCheckHack;
 
         /// <summary>

@@ -468,11 +468,13 @@ namespace Tellenia.DeskList
 			if (ilTrayIcons.Images.Count > 0)
 			{
 				// GetHicon creates a new icon handle on every call, and Icon.FromHandle does not
-				// take ownership of it. The handle is destroyed here so that repeated icon changes
-				// do not leak handles.
-				Icon icon = Icon.FromHandle(((this.ilTrayIcons.Images[0]) as Bitmap).GetHicon());
+				// take ownership of it. The tray icon gets a copy that owns its handle, so that it
+				// stays valid when the icon is registered again, and the first handle is destroyed
+				// here so that repeated icon changes do not leak handles.
+				Icon temporaryIcon = Icon.FromHandle(((this.ilTrayIcons.Images[0]) as Bitmap).GetHicon());
+				Icon icon = (Icon)temporaryIcon.Clone();
 				this.uxSystemTrayIcon.Icon = icon;
-				WinAPI.DestroyIcon(icon.Handle);
+				WinAPI.DestroyIcon(temporaryIcon.Handle);
 
 				currentNotifyIcon = NotifyIcons.DEFAULT;
 			}
@@ -494,9 +496,10 @@ namespace Tellenia.DeskList
 				uxSystemTrayIcon.Icon.Dispose();
 			}
 			
-			Icon icon = Icon.FromHandle(((this.ilTrayIcons.Images[2]) as Bitmap).GetHicon());
+			Icon temporaryIcon = Icon.FromHandle(((this.ilTrayIcons.Images[2]) as Bitmap).GetHicon());
+			Icon icon = (Icon)temporaryIcon.Clone();
 			this.uxSystemTrayIcon.Icon = icon;
-			WinAPI.DestroyIcon(icon.Handle);
+			WinAPI.DestroyIcon(temporaryIcon.Handle);
 
 			currentNotifyIcon = NotifyIcons.UPDATED;
 		}
@@ -517,9 +520,10 @@ namespace Tellenia.DeskList
 				uxSystemTrayIcon.Icon.Dispose();
 			}
 			
-			Icon icon = Icon.FromHandle(((this.ilTrayIcons.Images[3]) as Bitmap).GetHicon());
+			Icon temporaryIcon = Icon.FromHandle(((this.ilTrayIcons.Images[3]) as Bitmap).GetHicon());
+			Icon icon = (Icon)temporaryIcon.Clone();
 			this.uxSystemTrayIcon.Icon = icon;
-			WinAPI.DestroyIcon(icon.Handle);
+			WinAPI.DestroyIcon(temporaryIcon.Handle);
 
 			currentNotifyIcon = NotifyIcons.SYNCING;
 		}

@@ -135,16 +135,16 @@ namespace Tellenia.DeskList
                     top = workingAreaHeight - this.Height - 1;
                     break;
                 case "bl":
-                    left = 1;
+                    left = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.X + 1;
                     top = workingAreaHeight - this.Height - 1;
                     break;
                 case "tr":
                     left = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Width - this.Width + System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.X - 1;
-                    top = 1;
+                    top = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Y + 1;
                     break;
                 case "tl":
-                    left = 1;
-                    top = 1;
+                    left = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.X + 1;
+                    top = System.Windows.Forms.Screen.PrimaryScreen.WorkingArea.Y + 1;
                     break;
             }
             this.Left = left;

@@ -239,6 +239,7 @@ namespace Tellenia.DeskList
             else {
                 My.Settings.Ini.Write("General", "start", "never");
             }
+            runReg.Close();
 
 			// Old appearance values are read before any of them are overwritten below.
 			Theme oldTheme = ThemeManager.Instance.CurrentTheme;

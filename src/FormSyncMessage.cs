@@ -52,7 +52,7 @@ namespace Tellenia.DeskList
                 this.StartPosition = FormStartPosition.Manual;
                 // Sits 15 px in from the lower-right of the primary working area, e.g. 1920 wide
                 // and a 500-wide form give x = 1405.
-                this.Location = new Point(Screen.PrimaryScreen.WorkingArea.Width - this.Width - 15, Screen.PrimaryScreen.WorkingArea.Height - this.Height - 15);
+                this.Location = new Point(Screen.PrimaryScreen.WorkingArea.Right - this.Width - 15, Screen.PrimaryScreen.WorkingArea.Bottom - this.Height - 15);
             }
             else
             {

@@ -494,7 +494,10 @@ namespace Tellenia.DeskList
             {
                 Font favnFont = theme.Font;
                 uxTaskName.Font = theme.Font;
+                // The italic copy is this label's own, so the one it replaces is disposed.
+                Font oldDateTimeFont = uxDateTime.Font;
                 uxDateTime.Font = new Font(favnFont, FontStyle.Italic);
+                oldDateTimeFont.Dispose();
             }
             //else nothing - defaults from designer will be used
 

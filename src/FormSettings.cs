@@ -23,9 +23,9 @@ namespace Tellenia.DeskList
 			set { uxThemePicker.SelectedItem = value; }
 		}
 
-		public FormSettings(FordaModel task)
+		public FormSettings(FordaModel model)
 		{
-			Model = task;
+			Model = model;
 			InitializeComponent();
 		}
 

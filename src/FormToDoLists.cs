@@ -36,7 +36,7 @@ namespace Tellenia.DeskList
         /// </summary>
         private bool _reload_sticky_notes = true;
 
-        private FordaModel task;
+        private FordaModel model;
         private ListViewColumnSorter lvwColumnSorter;
         private Task doneTaskTm;
 
@@ -58,10 +58,10 @@ namespace Tellenia.DeskList
         /// <summary>
         /// Initializes a new instance of the <see cref="FormToDoLists"/> class.
         /// </summary>
-        /// <param name="Task">The task.</param>
-        public FormToDoLists(FordaModel Task)
+        /// <param name="model">The model.</param>
+        public FormToDoLists(FordaModel model)
         {
-            task = Task;
+            this.model = model;
 
             InitializeComponent();
             lvwColumnSorter = new ListViewColumnSorter();
@@ -106,7 +106,7 @@ namespace Tellenia.DeskList
             observeItemChecked = false;
             listView1.BeginUpdate();
             listView1.Items.Clear();
-            List<Task> items = task.getToDoList(highPriorityFI.Checked, mediumPriorityFI.Checked, lowPriorityFI.Checked);
+            List<Task> items = model.getToDoList(highPriorityFI.Checked, mediumPriorityFI.Checked, lowPriorityFI.Checked);
             BetterListViewItem item = null;
             foreach (Task obj in items)
             {
@@ -218,7 +218,7 @@ namespace Tellenia.DeskList
         {
             // Relies on CurrentTodoListId matching one of the lists: toolbarButtonsAccessibility
             // casts SelectedItem and needs a selection.
-            List<TodoList> todoLists = task.getTodoLists();
+            List<TodoList> todoLists = model.getTodoLists();
             cbTodoLists.Items.Clear();
 
             TodoListItem item;
@@ -297,7 +297,7 @@ namespace Tellenia.DeskList
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
         private void toolStripButton1_Click(object sender, EventArgs e)
         {
-            FormTask formTask = new FormTask(task);
+            FormTask formTask = new FormTask(model);
             formTask.Show();
         }
 
@@ -325,10 +325,10 @@ namespace Tellenia.DeskList
                 // removed here; if no leaf has the id, nothing is deleted.
                 if (listView1.SelectedItems[0].IsChecked) {
                     // Convert.ToBoolean gives true for any nonzero done value.
-                    task.removeTask(taskId, position, Convert.ToBoolean(taskObj.done), !taskObj.Synchronized);
+                    model.removeTask(taskId, position, Convert.ToBoolean(taskObj.done), !taskObj.Synchronized);
                     listView1.Items.RemoveAt(iitem);
                 } else {
-                    foreach (FormTaskLeaf listUx in task.UxTaskLeaves) {
+                    foreach (FormTaskLeaf listUx in model.UxTaskLeaves) {
                         if (listUx.TaskId == taskId) {
                             listUx.delete();
                             break;
@@ -371,7 +371,7 @@ namespace Tellenia.DeskList
 
             if (result == DialogResult.Yes) {
                 // We delete only the tasks of todo list that is visible
-                task.removeAllTasks(CurrentTodoList);
+                model.removeAllTasks(CurrentTodoList);
                 loadToDoItems();
             }
         }
@@ -388,13 +388,13 @@ namespace Tellenia.DeskList
                 Task taskObj = (Task)listView1.SelectedItems[0].Tag;
                 // Stays 0 when no leaf has the task id.
                 int i = 0;
-                foreach (FormTaskLeaf listUx in task.UxTaskLeaves) {
+                foreach (FormTaskLeaf listUx in model.UxTaskLeaves) {
                     if (listUx.TaskId == taskObj.id) {
                         i = listUx.LeafIndex;
                         break;
                     }
                 }
-                FormTask formTask = new FormTask(task, i, taskObj);
+                FormTask formTask = new FormTask(model, i, taskObj);
                 formTask.Show();
             }
         }
@@ -438,7 +438,7 @@ namespace Tellenia.DeskList
 
                 // If the checked item is true (done)
                 if (e.Item.IsChecked) {
-                    foreach (FormTaskLeaf listUx in task.UxTaskLeaves) {
+                    foreach (FormTaskLeaf listUx in model.UxTaskLeaves) {
                         if (listUx.TaskId == doneTaskTm.id) {
                             listUx.markDone(true);
                             break;
@@ -472,7 +472,7 @@ namespace Tellenia.DeskList
 
             // The timer stays enabled and repeats this check on every tick until no leaf has the
             // task id. Interval is never set, so the WinForms default of 100 ms applies.
-            foreach (FormTaskLeaf listUx in task.UxTaskLeaves) {
+            foreach (FormTaskLeaf listUx in model.UxTaskLeaves) {
                 if (listUx.TaskId == doneTaskTm.id) {
                     iteminDoneList = true;
                     break;
@@ -484,9 +484,9 @@ namespace Tellenia.DeskList
                 // markTaskUnDone returns the task's new sort position, which is stored on the task
                 // before CreateTaskLeaf so the new leaf uses it. doneTaskTm is cleared only after
                 // the leaf is made.
-                int newpos = task.markTaskUnDone(doneTaskTm.id, doneTaskTm.priority, true);
+                int newpos = model.markTaskUnDone(doneTaskTm.id, doneTaskTm.priority, true);
                 doneTaskTm.sort = newpos;
-                task.CreateTaskLeaf(doneTaskTm, true);
+                model.CreateTaskLeaf(doneTaskTm, true);
                 doneTaskTm = null;
                 loadToDoItems();
                 doneTimer.Enabled = false;
@@ -502,7 +502,7 @@ namespace Tellenia.DeskList
         {
             // Set before Sync; this method runs as the FormProgress callback.
             SyncOnline.Instance.AvoidThreadedSync = true;
-            SyncOnline.Instance.Sync(this, task, false, true, false);
+            SyncOnline.Instance.Sync(this, model, false, true, false);
         }
 
         private void tsbSync_Click(object sender, EventArgs e)
@@ -541,7 +541,7 @@ namespace Tellenia.DeskList
                 TodoList todoList = ((TodoListItem)cbTodoLists.SelectedItem).Tag;
                 FormMain.Instance.CurrentTodoListId = todoList.id;
                 FormMain.Instance.checkTodoListInMenu(todoList);
-                task.OnTodoListChanged();
+                model.OnTodoListChanged();
                 loadToDoItems();
             }
 

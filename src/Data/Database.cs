@@ -160,7 +160,7 @@ namespace Tellenia.DeskList.Data
         public void correctTaskOrder()
         {
             String query;
-            int wpos = 0;
+            int position = 0;
 
             if (My.Settings.Ini.Read("General", "queue").Equals("priority"))
             {
@@ -172,8 +172,8 @@ namespace Tellenia.DeskList.Data
                 using SQLiteDataReader result = fetch(query);
                 while (result.Read())
                 {
-                    wpos++;
-                    query = "UPDATE tasks SET sort = " + (wpos) + " WHERE id = " + Convert.ToInt32(result[0]);
+                    position++;
+                    query = "UPDATE tasks SET sort = " + position + " WHERE id = " + Convert.ToInt32(result[0]);
                     ExecuteQuery(query);
                 }
             }
@@ -274,10 +274,10 @@ namespace Tellenia.DeskList.Data
 
             // last_insert_rowid is read on the same connection right after the insert, so it
             // returns the new row's id.
-            using SQLiteDataReader datar = fetch("SELECT last_insert_rowid() as id");
-            while (datar.Read())
+            using SQLiteDataReader data = fetch("SELECT last_insert_rowid() as id");
+            while (data.Read())
             {             
-                todoList.id = Convert.ToInt32(datar[0]);
+                todoList.id = Convert.ToInt32(data[0]);
             }         
             return todoList;         
         }
@@ -1091,34 +1091,34 @@ namespace Tellenia.DeskList.Data
                 taskDone = Convert.ToInt32(data[3]) == 1 ? true : false;
             }
 
-            String inoteNode = attributes.SelectSingleNode("note").InnerText;
-            String iextNode = attributes.SelectSingleNode("extended-note").InnerText;
-            int itnumberNode = Convert.ToInt32(attributes.SelectSingleNode("priority-number").InnerText);
+            String note = attributes.SelectSingleNode("note").InnerText;
+            String extNote = attributes.SelectSingleNode("extended-note").InnerText;
+            int priority = Convert.ToInt32(attributes.SelectSingleNode("priority-number").InnerText);
             String dt = FormMain.Instance.CurrentDateTimeString();
             // Only the exact text "true" counts as done. Any other value, including "True", means
             // not done.
-            bool cdone = attributes.SelectSingleNode("done").InnerText == "true" ? true : false;
+            bool done = attributes.SelectSingleNode("done").InnerText == "true" ? true : false;
 
             int newSort;
             if (taskId == 0)
             {
                 // New tasks from sync use the current local time for created, updated and synced
                 // times, not the server's times. A done task gets position 0 from getNewSort.
-                task = insertTask(todoListId, inoteNode, iextNode, dt, itnumberNode, dt, dt, id, cdone);
+                task = insertTask(todoListId, note, extNote, dt, priority, dt, dt, id, done);
             }
             else
             {
                 // The sync time is passed as both updated_at and synced_at. Since synced_at is
                 // then not earlier than updated_at, the pulled change is not picked up for sending
                 // again.
-                task = updateTask(taskId, inoteNode, iextNode, itnumberNode, dt, taskSort, taskPriority, dt, id);
+                task = updateTask(taskId, note, extNote, priority, dt, taskSort, taskPriority, dt, id);
                 // A task done locally but open on the server is reopened without touch, so it gets
                 // a queue position but is not marked as changed. A task open locally but done on
                 // the server is not finished here. Only the returned object's Done flag is set,
                 // below.
-                if (taskDone && !cdone)
+                if (taskDone && !done)
                 {
-                    newSort = unfinishTask(taskId, itnumberNode, false);
+                    newSort = unfinishTask(taskId, priority, false);
                     task.sort = newSort;
                 }
             }
@@ -1146,7 +1146,7 @@ namespace Tellenia.DeskList.Data
             }
 
 
-            task.Done = cdone;
+            task.Done = done;
 
             return task;
         }
@@ -1171,11 +1171,11 @@ namespace Tellenia.DeskList.Data
                 todoListName = Convert.ToString(data[2]);
             }
 
-            String iname = attributes.SelectSingleNode("name").InnerText;
+            String name = attributes.SelectSingleNode("name").InnerText;
             String dt = FormMain.Instance.CurrentDateTimeString();
 
             // An id of 0 here means no local list has this master id, and it leads to an insert.
-            TodoList todoList = new TodoList(todoListId, iname, dt, dt, todoListSort, null, id);
+            TodoList todoList = new TodoList(todoListId, name, dt, dt, todoListSort, null, id);
 
             if (todoListId == 0)
             {
@@ -1188,7 +1188,7 @@ namespace Tellenia.DeskList.Data
 
 
             //Check if name was changed
-            if (iname != todoListName) {
+            if (name != todoListName) {
                 todoList.Changed = true;
             }
 
@@ -1377,7 +1377,7 @@ namespace Tellenia.DeskList.Data
         /// <summary>
         /// Query sort values for debug
         /// </summary>
-        private void ws()
+        private void writeSortValues()
         {
             String query = "SELECT id, sort FROM tasks WHERE done = 0 AND deleted = 0 ORDER BY sort";
             using SQLiteDataReader result = fetch(query);

@@ -149,10 +149,10 @@ namespace Tellenia.DeskList {
         }
 
         public void ShowLogin(Form frmOwner) {
-            using (FormLogin formCreateAccount = new FormLogin()) {
-                this.FormLoginInstance = formCreateAccount;
+            using (FormLogin formLogin = new FormLogin()) {
+                this.FormLoginInstance = formLogin;
 
-                DialogResult formResult = formCreateAccount.ShowDialog(frmOwner);
+                DialogResult formResult = formLogin.ShowDialog(frmOwner);
                 switch (formResult) {
                     case DialogResult.OK:
                         SyncEnded();
@@ -398,8 +398,8 @@ namespace Tellenia.DeskList {
                 }
 
                 todoLists = response.SelectNodes("//removed-todo-list");
-                foreach (XmlNode taskNode in todoLists) {
-                    remoteId = Convert.ToInt32(taskNode.SelectSingleNode("record-id").InnerText);
+                foreach (XmlNode todoListNode in todoLists) {
+                    remoteId = Convert.ToInt32(todoListNode.SelectSingleNode("record-id").InnerText);
 
                     todoList = Database.Instance.findTodoListByMasterId(remoteId);
                     if (todoList != null) {
@@ -496,8 +496,8 @@ namespace Tellenia.DeskList {
             }
         }
 
-        private Task FindTaskByMasterId(int taskId, List<Task> tasks) {
-            return tasks.Find(delegate(Task t) { return t.masterId == Convert.ToInt32(taskId); });
+        private Task FindTaskByMasterId(int masterId, List<Task> tasks) {
+            return tasks.Find(delegate(Task t) { return t.masterId == masterId; });
         }
 
         private SyncInformation GetSyncInfo() {

@@ -197,8 +197,7 @@ namespace Tellenia.DeskList
             string extNote = "You can use the Extended Note for storing another information related to your to-do.";
             string ut = dt;
             string ext_note_last_update = ut;
-            // Same value as P_MEDIUM.
-            int priority = 2;//Medium
+            int priority = P_MEDIUM;
             Db.insertTask(FormMain.Instance.CurrentTodoListId, note, extNote, dt, priority, ext_note_last_update);
         }
 

@@ -281,11 +281,10 @@ namespace Tellenia.DeskList
 
         private void RefreshPriority()
         {
-            // Priority 1, 2 and 3 map to high, medium and low; any other value hides all three
-            // marks.
-            pbPriorityHigh.Visible = (Task.priority == 1);
-            pbPriorityMedium.Visible = (Task.priority == 2);
-            pbPriorityLow.Visible = (Task.priority == 3);
+            // A priority other than these three hides all three marks.
+            pbPriorityHigh.Visible = (Task.priority == FordaModel.P_HIGH);
+            pbPriorityMedium.Visible = (Task.priority == FordaModel.P_MEDIUM);
+            pbPriorityLow.Visible = (Task.priority == FordaModel.P_LOW);
         }
 
         /// <summary>

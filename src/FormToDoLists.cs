@@ -122,13 +122,13 @@ namespace Tellenia.DeskList
                 }
                 switch (obj.priority)
                 {
-                    case 1:
+                    case FordaModel.P_HIGH:
                         item.SubItems.Add("High").ForeColor = Color.Red;
                         break;
-                    case 2:
+                    case FordaModel.P_MEDIUM:
                         item.SubItems.Add("Medium").ForeColor = Color.Green;
                         break;
-                    case 3:
+                    case FordaModel.P_LOW:
                         item.SubItems.Add("Low").ForeColor = Color.Blue;
                         break;
                 }

@@ -195,16 +195,13 @@ namespace Tellenia.DeskList
             string dt = FormMain.Instance.CurrentDateTimeString();
             string note = Database.EXAMPLE_TODO_NOTE;
             string extNote = "You can use the Extended Note for storing another information related to your to-do.";
-            string ut = dt;
-            string ext_note_last_update = ut;
             int priority = P_MEDIUM;
-            Db.insertTask(FormMain.Instance.CurrentTodoListId, note, extNote, dt, priority, ext_note_last_update);
+            Db.insertTask(FormMain.Instance.CurrentTodoListId, note, extNote, dt, priority, dt);
         }
 
         public Task addTask(string note, string extNote, string dt, int priority, string ut)
         {
-            Task task = Db.insertTask(FormMain.Instance.CurrentTodoListId, note, extNote, dt, priority, ut);
-            return task;
+            return Db.insertTask(FormMain.Instance.CurrentTodoListId, note, extNote, dt, priority, ut);
         }
 
         public void addReminder(int taskId, int day, int month, int year, int hour, int min)
@@ -219,8 +216,7 @@ namespace Tellenia.DeskList
 
         public Task editTask(int id, string note, string extNote, int priority, string ut, int sort, int currentPriority)
         {
-            Task task = Db.updateTask(id, note, extNote, priority, ut, sort, currentPriority);
-            return task;
+            return Db.updateTask(id, note, extNote, priority, ut, sort, currentPriority);
         }
 
         public void updateTaskLeaf(Task task)

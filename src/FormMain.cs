@@ -124,7 +124,7 @@ namespace Tellenia.DeskList
 		{
 			// The handle is never closed, so the named mutex exists for as long as this process
 			// runs. It is created without initial ownership.
-			CreateMutex(new System.IntPtr(0), false, "TELLENIA_ToDoDeskList_Mutex");
+			CreateMutex(IntPtr.Zero, false, "TELLENIA_ToDoDeskList_Mutex");
 			InitializeComponent();
 			Instance = this;
 
@@ -760,10 +760,7 @@ namespace Tellenia.DeskList
 				FormTask frmNewSticky;
 
 				// For WM_HOTKEY, wParam carries the id that was given to RegisterHotKey.
-				IntPtr idIntPtr = m.WParam;
-				Int32 idInt32 = idIntPtr.ToInt32();
-
-				if (idInt32 == addTaskHotkey)
+				if (m.WParam.ToInt32() == addTaskHotkey)
 				{
 					frmNewSticky = new FormTask(Model);
 					frmNewSticky.Show();

@@ -384,7 +384,7 @@ namespace Tellenia.DeskList
             Height = correction;
             // For bottom corners index 0 sits lowest, and each further leaf rises by height plus
             // spacing.
-            Top = (int)screenHeight - (int)(Math.Ceiling(windowNumber) - screen.WorkingArea.Y);
+            Top = screenHeight - (int)(Math.Ceiling(windowNumber) - screen.WorkingArea.Y);
             Left = windowX + screen.WorkingArea.X;
 
             ResumeLayout();
@@ -491,11 +491,10 @@ namespace Tellenia.DeskList
             //font
             if (theme.UseFont)
             {
-                Font favnFont = theme.Font;
                 uxTaskName.Font = theme.Font;
                 // The italic copy is this label's own, so the one it replaces is disposed.
                 Font oldDateTimeFont = uxDateTime.Font;
-                uxDateTime.Font = new Font(favnFont, FontStyle.Italic);
+                uxDateTime.Font = new Font(theme.Font, FontStyle.Italic);
                 oldDateTimeFont.Dispose();
             }
             //else nothing - defaults from designer will be used

@@ -9,7 +9,7 @@ namespace ToDoDeskList {
 		public const int WM_REFLECT = WM_USER + 0x1c00;
 		public const int WM_NOTIFY = 0x4E;
 		public const int LVM_HITTEST = 0x1012;
-		public const int NM_DBLCLK = unchecked((int)-3);
+		public const int NM_DBLCLK = -3;
 
         public struct NMHDR {
             public IntPtr hwndFrom;

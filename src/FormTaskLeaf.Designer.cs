@@ -31,7 +31,7 @@ namespace Tellenia.DeskList
             this.uxEditButton = new System.Windows.Forms.PictureBox();
             this.uxMarkDoneButton = new System.Windows.Forms.PictureBox();
             this.uxContextMenu = new System.Windows.Forms.ContextMenuStrip(this.components);
-            this.ahojToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.markAsDoneToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.copyToDoNoteToToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
             this.showExtendedNoteToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -169,7 +169,7 @@ namespace Tellenia.DeskList
             //uxContextMenu
             //
             this.uxContextMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-				this.ahojToolStripMenuItem,
+				this.markAsDoneToolStripMenuItem,
 				this.copyToDoNoteToToolStripMenuItem,
 				this.toolStripSeparator2,
 				this.showExtendedNoteToolStripMenuItem,
@@ -183,13 +183,13 @@ namespace Tellenia.DeskList
             this.uxContextMenu.Name = "contextMenuStrip1";
             this.uxContextMenu.Size = new System.Drawing.Size(201, 176);
             //
-            //ahojToolStripMenuItem
+            //markAsDoneToolStripMenuItem
             //
-            this.ahojToolStripMenuItem.Image = (System.Drawing.Image)resources.GetObject("ahojToolStripMenuItem.Image");
-            this.ahojToolStripMenuItem.Name = "ahojToolStripMenuItem";
-            this.ahojToolStripMenuItem.Size = new System.Drawing.Size(200, 22);
-            this.ahojToolStripMenuItem.Text = "&Mark as Done";
-            this.ahojToolStripMenuItem.Click += new System.EventHandler(this.uxMarkDoneContextMenuItem_Click);
+            this.markAsDoneToolStripMenuItem.Image = (System.Drawing.Image)resources.GetObject("markAsDoneToolStripMenuItem.Image");
+            this.markAsDoneToolStripMenuItem.Name = "markAsDoneToolStripMenuItem";
+            this.markAsDoneToolStripMenuItem.Size = new System.Drawing.Size(200, 22);
+            this.markAsDoneToolStripMenuItem.Text = "&Mark as Done";
+            this.markAsDoneToolStripMenuItem.Click += new System.EventHandler(this.uxMarkDoneContextMenuItem_Click);
             //
             //copyToDoNoteToToolStripMenuItem
             //
@@ -346,7 +346,7 @@ namespace Tellenia.DeskList
         private PictureBox pbPriorityHigh;
         private ToolStripMenuItem editToDoToolStripMenuItem;
         private ToolStripMenuItem showExtendedNoteToolStripMenuItem;
-        private ToolStripMenuItem ahojToolStripMenuItem;
+        private ToolStripMenuItem markAsDoneToolStripMenuItem;
         private ToolStripSeparator toolStripSeparator2;
         private ToolStripMenuItem changeClickActionToolStripMenuItem;
         private PictureBox uxEditButton;

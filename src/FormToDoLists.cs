@@ -318,7 +318,7 @@ namespace Tellenia.DeskList
                 Task taskObj = (Task)listView1.SelectedItems[0].Tag;
                 int taskId = taskObj.id;
                 int position = taskObj.sort;
-                int iitem = listView1.SelectedItems[0].Index;
+                int itemIndex = listView1.SelectedItems[0].Index;
 
                 // Checked (done) rows are removed from the model and the list right here.
                 // Unchecked rows are deleted through their FormTaskLeaf, and this row is not
@@ -326,7 +326,7 @@ namespace Tellenia.DeskList
                 if (listView1.SelectedItems[0].IsChecked) {
                     // Convert.ToBoolean gives true for any nonzero done value.
                     model.removeTask(taskId, position, Convert.ToBoolean(taskObj.done), !taskObj.Synchronized);
-                    listView1.Items.RemoveAt(iitem);
+                    listView1.Items.RemoveAt(itemIndex);
                 } else {
                     foreach (FormTaskLeaf listUx in model.UxTaskLeaves) {
                         if (listUx.TaskId == taskId) {

@@ -150,14 +150,14 @@ namespace Tellenia.DeskList
         public void BringTaskLeavesToFront()
         {
             if (uxTaskLeaves.Count > 0) {
-                foreach (FormTaskLeaf task in uxTaskLeaves) {
+                foreach (FormTaskLeaf uxTaskLeaf in uxTaskLeaves) {
                     // Leaves may be reached from a non-UI thread, so activation is marshalled to
                     // the owning thread.
-                    if (task.InvokeRequired) {
-                        task.Invoke((MethodInvoker)(() => task.Activate()));
+                    if (uxTaskLeaf.InvokeRequired) {
+                        uxTaskLeaf.Invoke((MethodInvoker)(() => uxTaskLeaf.Activate()));
                     }
                     else {
-                        WinAPI.ActivateWindow(task);
+                        WinAPI.ActivateWindow(uxTaskLeaf);
                     }
                 }
             }
@@ -287,8 +287,8 @@ namespace Tellenia.DeskList
 
         public void changeTasksLeavesVisibility(bool visible)
         {
-            foreach (FormTaskLeaf task in uxTaskLeaves) {
-                task.Visible = visible;
+            foreach (FormTaskLeaf uxTaskLeaf in uxTaskLeaves) {
+                uxTaskLeaf.Visible = visible;
             }
         }
 

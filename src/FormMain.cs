@@ -1045,9 +1045,9 @@ namespace Tellenia.DeskList
 
 			// The leaf is inserted at taskIndex so UxTaskLeaves stays in task order. taskIndex
 			// must be between 0 and Count.
-			FormTaskLeaf left = new FormTaskLeaf(taskIndex, task, Model);
-			Model.UxTaskLeaves.Insert(taskIndex, left);
-			left.Show();
+			FormTaskLeaf leaf = new FormTaskLeaf(taskIndex, task, Model);
+			Model.UxTaskLeaves.Insert(taskIndex, leaf);
+			leaf.Show();
 		}
 
 		//------------------------------------------------------------------------------------------------

@@ -686,8 +686,8 @@ namespace Tellenia.DeskList
 
         private void editToDoToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            FormTask ulohaEvent = new FormTask(Model, LeafIndex, Task);
-            ulohaEvent.Show();
+            FormTask formTask = new FormTask(Model, LeafIndex, Task);
+            formTask.Show();
         }
 
         private void uxAddTask_Click(object sender, EventArgs e)

@@ -1898,7 +1898,7 @@ namespace Tellenia.DeskList.Data
                     ids.Add(Convert.ToInt32(data[0]));
                 }
 
-                using (var transation = handle.BeginTransaction())
+                using (var transaction = handle.BeginTransaction())
                 {
                     using (var command = new SQLiteCommand(handle))
                     {
@@ -1918,7 +1918,7 @@ namespace Tellenia.DeskList.Data
                             command.ExecuteNonQuery();
                         }
                     }
-                    transation.Commit();
+                    transaction.Commit();
                 }
             }
             catch
@@ -1965,7 +1965,7 @@ namespace Tellenia.DeskList.Data
 
                 List<Task> tasks = getAllTasks_List(true, true, true);
 
-                using (var transation = handle.BeginTransaction())
+                using (var transaction = handle.BeginTransaction())
                 {
                     using (var command = new SQLiteCommand(handle))
                     {
@@ -1988,7 +1988,7 @@ namespace Tellenia.DeskList.Data
                             command.ExecuteNonQuery();
                         }
                     }
-                    transation.Commit();
+                    transaction.Commit();
                 }
             }
             catch (Exception)
